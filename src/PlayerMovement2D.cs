@@ -84,6 +84,8 @@ public class PlayerMovement2D : MonoBehaviour
         
         DoorManager.PlayerStay += OnStunned;
         DoorManager.PlayerMove += OffStunned;
+        
+        StartCoroutine(Megaphone());
     }
 
     private void OnDisable()
@@ -103,10 +105,11 @@ public class PlayerMovement2D : MonoBehaviour
 
     void FixedUpdate()
     {
-        // While stunned, the hint is hidden and the run animation stops, but the velocity is not
-        // reset here.
+        // While stunned, the hint is hidden, the run animation stops and the player stands still
+        // horizontally.
         if (isStunned)
         {
+            rb.linearVelocity = new Vector2(0, rb.linearVelocity.y);
             if (LastCollider != null)
             {
                 LastCollider.CanvasActive(false);
@@ -244,19 +247,18 @@ public class PlayerMovement2D : MonoBehaviour
                         Inventory = item;
 
                         Debug.Log(transform.name + " поднял " + item.name);
-
-                        // The world object is destroyed only when the inventory was empty.
-                        Destroy(hitCollider.gameObject);
                     }
                     else
                     {
-                        // The held item is dropped as its prefab, but the picked-up world object
-                        // stays in place.
+                        // The held item is dropped as its prefab.
                         DropInventory();
 
                         Inventory = item;
                         Debug.Log(transform.name + " заменил предмет на " + item.name);
                     }
+
+                    // The picked-up world object goes whether or not something was held.
+                    Destroy(hitCollider.gameObject);
                     
                     NoiseValue += 10;
                 }

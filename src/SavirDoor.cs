@@ -7,11 +7,11 @@ public class SavirDoor : InteractObject<bool>
 {
     [SerializeField] private DialogueInteractive dialogue;
     [SerializeField] private int LoadScene;
-    private bool IsOpen;
+    [SerializeField] private bool IsOpen;
 
     public override bool OnInteract(Transform player)
     {
-        // Nothing shown sets IsOpen, so this only changes if it is set from outside.
+        // IsOpen is set by the scene.
         if (IsOpen)
         {
             StartCoroutine(Anim());
