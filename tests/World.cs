@@ -1,4 +1,5 @@
 using System;
+using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -24,5 +25,14 @@ static class World
         extra = build;
         Engine.Boot();
         return DemoScene.Current;
+    }
+
+    /// <summary>A TimerBlowUp with its text, added to the scene being built.</summary>
+    public static TimerBlowUp AddTimer(int seconds, int stopQuest)
+    {
+        var timer = DemoScene.Make("Timer", 0f, 0f, typeof(TimerBlowUp)).GetComponent<TimerBlowUp>();
+        Engine.Set(timer, "TimerText", DemoScene.Make("TimerText", 0f, 3f, typeof(TMP_Text)).GetComponent<TMP_Text>());
+        Engine.Set(timer, "Timer", seconds);
+        return Engine.Set(timer, "stopQuest", stopQuest);
     }
 }
