@@ -8,7 +8,7 @@ namespace UnityEngine
     /// <summary>Orthographic; renders nothing.</summary>
     public class Camera : Behaviour
     {
-        public float orthographicSize = 5f;
+        private const float orthographicSize = 5f;
 
         public static Camera main => GameObject.FindWithTag("MainCamera")?.GetComponent<Camera>();
 

@@ -22,7 +22,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            (target is Component c ? c.gameObject : (GameObject)target).keep = true;
+            ((GameObject)target).keep = true;
         }
 
         /// <summary>A prefab here is a GameObject the host keeps inactive; its copy is made active.</summary>
