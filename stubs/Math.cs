@@ -73,14 +73,6 @@ namespace UnityEngine
     {
         public float r, g, b, a;
 
-        public Color(float r, float g, float b, float a)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            this.a = a;
-        }
-
-        public static Color blue => new Color(0f, 0f, 1f, 1f);
+        public static Color blue => new Color { b = 1f, a = 1f };
     }
 }
