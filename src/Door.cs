@@ -43,7 +43,7 @@ public class Door : InteractObject<bool>
             return true;
         }
         // isTping is static, so one running teleport blocks every door.
-        if (!isTping)
+        if (!isTping && active)
         {
             StartCoroutine(tp());
         }

@@ -38,6 +38,7 @@ public class LockManager : MonoBehaviour
                 
                 Cursor.visible = false;
                 Cursor.lockState = CursorLockMode.Locked;
+                enabled = false;
             }
         }
     }

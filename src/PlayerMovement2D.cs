@@ -100,7 +100,7 @@ public class PlayerMovement2D : MonoBehaviour
         DoorManager.PlayerStay -= OnStunned;
         DoorManager.PlayerMove -= OffStunned;
         
-        StopCoroutine(Megaphone());
+        StopAllCoroutines();
     }
 
     void FixedUpdate()

@@ -107,6 +107,8 @@ public class JobTests
     public void Noise_DrainsOneATickDownToZero()
     {
         var s = World.Boot();
+        s.Player.enabled = false;
+        s.Player.enabled = true;
         s.WalkTo(2f);
         Press(Input.Interact);
         Engine.Run(1f);
@@ -141,6 +143,13 @@ public class JobTests
     public void Door_TeleportsBehindTheFade()
     {
         var s = World.Boot();
+        s.Door.required = null;
+        s.Door.active = false;
+        s.WalkTo(9f);
+        Press(Input.Interact);
+        Assert.False(Door.isTping);
+        s.Door.required = s.Keycard;
+        s.Door.active = true;
         s.WalkTo(4f);
         Press(Input.Interact);
         s.WalkTo(9f);
