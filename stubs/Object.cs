@@ -158,7 +158,6 @@ namespace UnityEngine
         internal bool awoken, started, live;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
-        public void StopCoroutine(IEnumerator routine) => Engine.StopRoutine(routine);
         public void StopAllCoroutines() => Engine.StopRoutines(this);
 
         /// <summary>The object became active or the script was enabled: Awake once, then OnEnable.</summary>
