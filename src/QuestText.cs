@@ -4,7 +4,7 @@ using UnityEngine;
 public class QuestText : MonoBehaviour
 {
     // хеш анимации destroy для быстрой загрузки
-    private static readonly int Destroy1 = Animator.StringToHash("Destroy");
+    private static readonly int DestroyTrigger = Animator.StringToHash("Destroy");
 
     private void OnEnable()
     {
@@ -22,7 +22,7 @@ public class QuestText : MonoBehaviour
     /// <param name="questIndex">Индекс квеста, нужен чтобы подходил к событию</param>
     private void DisableText(int questIndex)
     {
-        GetComponent<Animator>().SetTrigger(Destroy1);
+        GetComponent<Animator>().SetTrigger(DestroyTrigger);
     }
     
     /// <summary>Метод вызывется анимацией для уничтожения объекта</summary>
