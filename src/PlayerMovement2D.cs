@@ -62,7 +62,7 @@ public class PlayerMovement2D : MonoBehaviour
         anim = GetComponent<Animator>();
 
         // InputManager.Instance has to exist before this Awake runs.
-        InputManager = global::InputManager.Instance;
+        InputManager = InputManager.Instance;
         
         Cursor.visible = false;
         Cursor.lockState = CursorLockMode.Locked;
