@@ -8,7 +8,7 @@ public class MasterKey : MonoBehaviour
 
     private Rigidbody2D rb;
     private InputManager im;
-    private float xRotation;
+    private float zRotation;
 
     private void Start()
     {
@@ -25,19 +25,17 @@ public class MasterKey : MonoBehaviour
         Vector2 dir = cam.ScreenToWorldPoint(mp) - cam.transform.position;
 
         // Вращение вместе с мечом
-        xRotation = -dir.y * Sensitivity;
+        zRotation = -dir.y * Sensitivity;
         // Tilt capped at ±10 degrees: dir.y 2, Sensitivity 10 gives -20, clamped to -10.
-        xRotation = Mathf.Clamp(xRotation, -10, 10);
-        transform.localRotation = Quaternion.Euler(0f, 0f, xRotation);
+        zRotation = Mathf.Clamp(zRotation, -10, 10);
+        transform.localRotation = Quaternion.Euler(0f, 0f, zRotation);
         
         // Движение с мечом
-        float forceAngle = dir.x * Sensitivity;
-        rb.linearVelocityX = forceAngle * Speed;
+        rb.linearVelocityX = dir.x * Sensitivity * Speed;
 
         // Ограничения на движение
-        Vector3 a = transform.localPosition;
+        Vector3 position = transform.localPosition;
         // Snaps x back into 1.2–7.45 each step, limiting the slide.
-        a = new Vector2(Mathf.Clamp(a.x, 1.2f, 7.45f), a.y);
-        transform.localPosition = a;
+        transform.localPosition = new Vector2(Mathf.Clamp(position.x, 1.2f, 7.45f), position.y);
     }
 }
