@@ -14,22 +14,22 @@ public class LockManager : MonoBehaviour
     private void FixedUpdate()
     {
         // Пины упавшие и/или уже все зафиксированы
-        foreach (var obj in Pins)
+        foreach (var pin in Pins)
         {
-            if (!obj.IsSnapped)
+            if (!pin.IsSnapped)
             {
                 // Делаю логику, где они могут упасть только последовательно, но не сами значения пинов
-                if (obj.Obj.localPosition.y < MaxLocalY)
+                if (pin.Obj.localPosition.y < MaxLocalY)
                 {
                     break;
                 }
-                obj.IsSnapped = true;
+                pin.IsSnapped = true;
                 // Making the body static freezes the pin so it cannot fall again.
-                obj.Obj.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
+                pin.Obj.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
             }
 
             // Логика открытия
-            if (Pins[^1].Obj == obj.Obj)
+            if (Pins[^1].Obj == pin.Obj)
             {
                 // Вызываю событие о взломе, в тч в квестменеджер
                 Debug.Log("Все правильно!");
