@@ -36,8 +36,7 @@ public class Sosed : InteractObject<bool>
         return true;
 
     }
-    private
-    IEnumerator Anim()
+    private IEnumerator Anim()
     {
         anim.SetBool("Duh", true);
         yield return new WaitForSeconds(3f);
